@@ -130,6 +130,31 @@ public partial class Map
         // List of texts in files up into list of lists tile <list>
 		create_full_tiles();
 	}
+
+	// Fills m_tiles: each type is the tile's own letter followed by the letters of its up, right,
+	// down and left neighbours; a side at the board's edge takes the tile's own letter
+	public virtual void create_full_tiles()
+	{
+		for (int i = 0; i < m_map_size; i++)
+		{
+			List<Tile> y_axis = new List<Tile>();
+			for (int j = 0; j < m_map_size; j++)
+			{
+				Tile from_file = m_tiles_from_file[i][j];
+				string full_type = from_file.type_tile;
+				foreach (Tile side in new Tile[] {from_file.tile_up, from_file.tile_right, from_file.tile_down, from_file.tile_left})
+					full_type += (side == null ? from_file.type_tile : side.type_tile);
+				Tile up = null;
+				if (i > 0)
+					up = m_tiles[i - 1][j];
+				Tile left = null;
+				if (j > 0)
+					left = y_axis[j - 1];
+				y_axis.Add(new Tile(full_type, up, null, null, left));
+			}
+			m_tiles.Add(y_axis);
+		}
+	}
     
 	// Function that adds extras info to the map
 	// @param info_level = String that contains the info of the file in JSON format
