@@ -77,6 +77,7 @@ public class global_gameobject : MonoBehaviour
 		foreach (DirectoryInfo levelDirectory in directoryInfo.GetDirectories())
 		{
 			Map map = new Map(levelDirectory.Name);
+			map.create();
 			// Maps are spaced mapDistance apart on x, so the third map sits at x = 400 with the
 			// default 200.
 			map.m_parent_gameobject.transform.Translate(new Vector3(index * mapDistance, 0, 0));
