@@ -19,6 +19,7 @@ public class HealthBar : MonoBehaviour
 	// Use this for initialization
 	public virtual void  Start()
 	{
+		maxHealth = (int) ((global_gameobject) GameObject.FindWithTag("globalgameobject").GetComponent(typeof(global_gameobject))).mapList[((global_gameobject) GameObject.FindWithTag("globalgameobject").GetComponent(typeof(global_gameobject))).active_map_index].m_lettuce_health;
 		health = maxHealth;
 		rect = GetComponent<RectTransform>();
 		label = gameObject.transform.GetChild(0).GetComponent<Text>();

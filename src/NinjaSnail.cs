@@ -28,7 +28,6 @@ public class NinjaSnail : Snail
 		m_gameobject = gameobject;
 		speed = 2;
 		health = 20;
-		// after_instantiation sets health to maxHealth, so the 20 set above does not survive it.
 		after_instantiation();
 
 		Component[] materials; // setting transparency shader

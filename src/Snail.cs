@@ -49,7 +49,7 @@ public class Snail
 		// Needs speed to be set already, and the subclasses set it before this call.
 		change_speed(speed);
 
-		health = maxHealth;
+		maxHealth = health;
 		// The health bar is made as a separate UI object under SnailHealthBarPanel, so destroy has
 		// to remove it by hand.
 		healthbar = Object.Instantiate(Resources.Load("UI/SnailHealthBar")) as GameObject;
