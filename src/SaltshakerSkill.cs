@@ -60,12 +60,9 @@ public class SaltshakerSkill : MonoBehaviour
 			layerMask = ~layerMask;
 
 			// using skill
-			if (Physics.Raycast(ray, out hit, Mathf.Infinity, layerMask) && Input.GetMouseButtonDown(0) && !EventSystem.current.IsPointerOverGameObject())
+			if (Physics.Raycast(ray, out hit, Mathf.Infinity, layerMask) && Input.GetMouseButtonDown(0) && !EventSystem.current.IsPointerOverGameObject() && hit.collider.tag != "lettuce")
 			{
-				// The if covers only the next line; a click on lettuce still starts the cooldown
-				// and the shake.
-				if (hit.collider.tag != "lettuce")
-					GameObject.Find("SaltShakerButton").GetComponent<SkillButton>().is_selected = false;// so the impacts of raycasts that hit SaltshakerSkill will work
+				GameObject.Find("SaltShakerButton").GetComponent<SkillButton>().is_selected = false;// so the impacts of raycasts that hit SaltshakerSkill will work
 				GameObject.FindWithTag("button_saltshaker").GetComponent<SkillButton>().StartCooldown();
 				Shake(hit);
 			}

@@ -76,7 +76,7 @@ public class SandSkill : MonoBehaviour
 			target = transform.position;
 
 			// using skill
-			if(Input.GetMouseButtonDown(0) && !EventSystem.current.IsPointerOverGameObject() && hit.collider.tag != "lettuce")
+			if(Physics.Raycast(ray, out hit, Mathf.Infinity, ~layerMask) && Input.GetMouseButtonDown(0) && !EventSystem.current.IsPointerOverGameObject() && hit.collider.tag != "lettuce")
 			{
 				GameObject.Find("SandButton").GetComponent<SkillButton>().is_selected = false; // so the impacts of raycasts that hit SandSkill will work
 				GameObject.FindWithTag("button_sand").GetComponent<SkillButton>().StartCooldown();
