@@ -2,7 +2,6 @@
 // MonoBehaviour with nothing of its own), the Boo runtime's EqualityOperator, the UnityScript
 // namespaces (imported, nothing of them used), and SimpleJSON, which hands the parsing on to
 // System.Text.Json.
-using System.Linq;
 using System.Text.Json;
 
 namespace UnityStandardAssets.ImageEffects
@@ -47,7 +46,7 @@ namespace SimpleJSON
 
 		public JSONNode this[int aIndex] => new JSONNode(element[aIndex]);
 
-		public int Count => element.ValueKind == JsonValueKind.Array ? element.GetArrayLength() : element.EnumerateObject().Count();
+		public int Count => element.GetArrayLength();
 
 		// A string's value, or the text of a number or any other value.
 		public static implicit operator string(JSONNode d) =>

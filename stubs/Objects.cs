@@ -127,7 +127,7 @@ namespace UnityEngine
 
 		public Transform transform => gameObject.transform;
 
-		public string tag { get => gameObject.tag; set => gameObject.tag = value; }
+		public string tag => gameObject.tag;
 
 		public T GetComponent<T>() where T : class => gameObject.GetComponent<T>();
 
