@@ -46,23 +46,6 @@ public class GameTests : Play
 		Assert.Equal(rate, SpawnRate(level));
 	}
 
-	static GameObject Spawn(string kind, Vector3 at)
-	{
-		GameObject snail = (GameObject) Object.Instantiate(Resources.Load("Models/prefab_snail_" + kind), at, Quaternion.Euler(0, 270, 0));
-		snail.tag = "enemy";
-		Host.Frame();
-		return snail;
-	}
-
-	static Snail Model(GameObject snail) => (Snail) ((get_snail_object) snail.GetComponent(typeof(get_snail_object))).snail;
-
-	// The game on the first map, with the spawner off so that only the test's own snails crawl.
-	static void StartQuietGame()
-	{
-		StartGame();
-		((LoadLevel) GameObject.Find("Level").GetComponent(typeof(LoadLevel))).enabled = false;
-	}
-
 	[Fact]
 	public void Each_kind_walks_to_the_lettuce_with_its_own_health_and_bar()
 	{
@@ -70,8 +53,8 @@ public class GameTests : Play
 		GameObject panel = GameObject.Find("SnailHealthBarPanel");
 		foreach ((string kind, float speed, float health) in new[] { ("normal", 1f, 20f), ("tank", 0.5f, 50f), ("ninja", 2f, 20f), ("snailocopter", 3f, 30f) })
 		{
-			GameObject snail = Spawn(kind, new Vector3(-4, 0.5f, 2));
-			Snail model = Model(snail);
+			Snail model = Spawn(kind, new Vector3(-4, 0.5f, 2));
+			GameObject snail = model.m_gameobject;
 			NavMeshAgent agent = (NavMeshAgent) snail.GetComponent(typeof(NavMeshAgent));
 			Near(new Vector3(0, 0.5f, 0), agent.destination);
 			Assert.Equal(speed, agent.speed);
@@ -98,7 +81,7 @@ public class GameTests : Play
 	public void The_ninja_turns_visible_after_five_seconds()
 	{
 		StartQuietGame();
-		GameObject ninja = Spawn("ninja", new Vector3(4, 0.5f, 0));
+		GameObject ninja = Spawn("ninja", new Vector3(4, 0.5f, 0)).m_gameobject;
 		Material[] materials = ((SkinnedMeshRenderer) ninja.GetComponentsInChildren(typeof(SkinnedMeshRenderer))[0]).materials;
 		Assert.Equal("Eye (Instance)", materials[0].name);
 		Assert.All(materials, m => Assert.Equal(0, m.color.a));
@@ -121,8 +104,8 @@ public class GameTests : Play
 	public void The_snailocopter_lands_after_five_seconds_and_only_then_can_be_hurt()
 	{
 		StartQuietGame();
-		GameObject copter = Spawn("snailocopter", new Vector3(4, 5.5f, 0));
-		SnailocopterSnail model = (SnailocopterSnail) Model(copter);
+		SnailocopterSnail model = (SnailocopterSnail) Spawn("snailocopter", new Vector3(4, 5.5f, 0));
+		GameObject copter = model.m_gameobject;
 		GameObject boot = (GameObject) Object.Instantiate(Resources.Load("Models/prefab_boot"));
 		GameObject gum = (GameObject) Object.Instantiate(Resources.Load("Models/prefab_chewinggum"));
 		void Strike()

@@ -8,8 +8,6 @@ using Xunit;
 
 public class MenuTests : Play
 {
-	static bool Interactable(string button) => GameObject.Find(button).GetComponent<Button>().interactable;
-
 	[Fact]
 	public void Main_menu_loads_the_levels_once_and_leads_to_the_other_scenes()
 	{

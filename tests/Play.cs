@@ -1,5 +1,6 @@
 using UnityEngine;
 using UnityEngine.SceneManagement;
+using UnityEngine.UI;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -31,6 +32,24 @@ public abstract class Play
 		Scenes.Click("Play");
 		Host.Frame();
 	}
+
+	// The game on the first map, with the spawner off so that only the test's own snails crawl.
+	protected static void StartQuietGame()
+	{
+		StartGame();
+		((LoadLevel) GameObject.Find("Level").GetComponent(typeof(LoadLevel))).enabled = false;
+	}
+
+	// A snail as LoadLevel spawns it, started.
+	protected static Snail Spawn(string kind, Vector3 at)
+	{
+		GameObject snail = (GameObject) Object.Instantiate(Resources.Load("Models/prefab_snail_" + kind), at, Quaternion.Euler(0, 270, 0));
+		snail.tag = "enemy";
+		Host.Frame();
+		return (Snail) ((get_snail_object) snail.GetComponent(typeof(get_snail_object))).snail;
+	}
+
+	protected static bool Interactable(string button) => GameObject.Find(button).GetComponent<Button>().interactable;
 
 	protected static void Near(float expected, float actual) => Assert.InRange(actual, expected - 0.01f, expected + 0.01f);
 

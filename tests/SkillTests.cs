@@ -7,8 +7,7 @@ public class SkillTests : Play
 {
 	public SkillTests()
 	{
-		StartGame();
-		((LoadLevel) GameObject.Find("Level").GetComponent(typeof(LoadLevel))).enabled = false;
+		StartQuietGame();
 	}
 
 	// The cursor over the board's point (x, z).
@@ -26,16 +25,6 @@ public class SkillTests : Play
 		Scenes.Click(button);
 		Host.Frame();
 		return GameObject.Find("prefab_" + skill + "(Clone)");
-	}
-
-	static bool Interactable(string button) => GameObject.Find(button).GetComponent<Button>().interactable;
-
-	static Snail Spawn(string kind, Vector3 at)
-	{
-		GameObject snail = (GameObject) Object.Instantiate(Resources.Load("Models/prefab_snail_" + kind), at, Quaternion.Euler(0, 270, 0));
-		snail.tag = "enemy";
-		Host.Frame();
-		return (Snail) ((get_snail_object) snail.GetComponent(typeof(get_snail_object))).snail;
 	}
 
 	static Collider ColliderOf(GameObject holder) => (Collider) holder.GetComponent(typeof(Collider));
