@@ -58,8 +58,8 @@ public partial class Map
 	public virtual List<string> read_level()
 	{
 		string path = Application.streamingAssetsPath + "/Levels/" + m_level_name + "/level.txt";
-		// Throws if level.txt is missing; the reader is never closed.
-		StreamReader reader = new StreamReader(path);
+		// Throws if level.txt is missing.
+		using StreamReader reader = new StreamReader(path);
 		int example_length = 0;
 		List<string> tiles_x = new List<string>();
 		while (!reader.EndOfStream)
@@ -86,7 +86,7 @@ public partial class Map
 	public virtual string read_info_level()
 	{
 		string path = Application.streamingAssetsPath + "/Levels/" + m_level_name + "/info.txt";
-		StreamReader reader = new StreamReader(path);
+		using StreamReader reader = new StreamReader(path);
 		return reader.ReadToEnd();
 	}
 
@@ -229,9 +229,8 @@ public partial class Map
 		// get spawnpoint from, x - [0..n]
 		float mitad_map = m_map_size * 1.0f/2 - 0.5f;
 		Dictionary<string, int> point = m_spawnpoints[index];
-		// Spawnpoint y drives world x and x drives world z, with the grid index doubled before the
-		// offset.
-		return new Vector3(2 * (2 * point["y"] - mitad_map), 0.5f, 2 * (2 * point["x"] - mitad_map));
+		// Spawnpoint y drives world x and x drives world z, as row and column do for the tiles.
+		return new Vector3(2 * (point["y"] - mitad_map), 0.5f, 2 * (point["x"] - mitad_map));
 	}
 
 	public virtual void  test()
@@ -255,7 +254,7 @@ public partial class Map
 	public virtual void  create_map_types()
 	{
 		string path = Application.streamingAssetsPath + "/tile_types.txt";
-		StreamReader reader = new StreamReader(path);
+		using StreamReader reader = new StreamReader(path);
 		while (!reader.EndOfStream)
 		{
 			string line = reader.ReadLine();

@@ -59,7 +59,7 @@ public class LevelTests : Play
 			Near(new Vector3(index * 200, 3.3f, 0), lettuce.position);
 			for (int k = 0; k < map.m_spawnpoints.Count; k++)
 			{
-				int row = 2 * map.m_spawnpoints[k]["y"], column = 2 * map.m_spawnpoints[k]["x"];
+				int row = map.m_spawnpoints[k]["y"], column = map.m_spawnpoints[k]["x"];
 				Assert.Contains(map.m_tiles[row][column].type_tile[0], "gf");
 				Vector3 tile = board.GetChild(column * size + row).position;
 				Near(new Vector3(tile.x - index * 200, 0.5f, tile.z), map.get_spawnpoint_location(k));
