@@ -19,7 +19,8 @@ public class HealthBar : MonoBehaviour
 	// Use this for initialization
 	public virtual void  Start()
 	{
-		maxHealth = (int) ((global_gameobject) GameObject.FindWithTag("globalgameobject").GetComponent(typeof(global_gameobject))).mapList[((global_gameobject) GameObject.FindWithTag("globalgameobject").GetComponent(typeof(global_gameobject))).active_map_index].m_lettuce_health;
+		global_gameobject glob = (global_gameobject) GameObject.FindWithTag("globalgameobject").GetComponent(typeof(global_gameobject));
+		maxHealth = (int) glob.mapList[glob.active_map_index].m_lettuce_health;
 		health = maxHealth;
 		rect = GetComponent<RectTransform>();
 		label = gameObject.transform.GetChild(0).GetComponent<Text>();
