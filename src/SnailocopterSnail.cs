@@ -1,6 +1,4 @@
 using System;
-using UnityScript;
-using Boo.Lang;
 using UnityEngine;
 
 /// <summary>

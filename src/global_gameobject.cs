@@ -1,7 +1,4 @@
 using System;
-using UnityScript.Lang;
-using Boo.Lang;
-using Boo.Lang.Runtime;
 using UnityEngine;
 using System.Collections.Generic;
 using System.IO;
@@ -14,7 +11,7 @@ public class global_gameobject : MonoBehaviour
 {
 	[System.NonSerialized]
 	public static object Instance;
-	public System.Collections.Generic.List<Map> mapList;
+	public List<Map> mapList;
 	public float mapDistance;
 	public int active_map_index;
 	public string active_skill;
@@ -22,7 +19,7 @@ public class global_gameobject : MonoBehaviour
 
 	public global_gameobject()
 	{
-		mapList = new System.Collections.Generic.List<Map>();
+		mapList = new List<Map>();
 		mapDistance = 200f;
 	}
 
@@ -35,13 +32,13 @@ public class global_gameobject : MonoBehaviour
 	{
 		// Only the first instance loads levels and persists; later copies from reloaded scenes
 		// destroy themselves.
-		if (RuntimeServices.EqualityOperator(global_gameobject.Instance, null))
+		if (Instance == null)
 		{
 			InitLevelList(Application.streamingAssetsPath + "/Levels/");
 			UnityEngine.Object.DontDestroyOnLoad(this.gameObject);
 			Instance = this;
 		}
-		else if (!RuntimeServices.EqualityOperator(global_gameobject.Instance, this))
+		else if (Instance != this)
 		{
 			UnityEngine.Object.Destroy(this.gameObject);
 		}

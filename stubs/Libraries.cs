@@ -1,32 +1,11 @@
 // Stand-ins for what the scripts import besides the engine: Standard Assets' BlurOptimized (a
-// MonoBehaviour with nothing of its own), the Boo runtime's EqualityOperator, the UnityScript
-// namespaces (imported, nothing of them used), and SimpleJSON, which hands the parsing on to
+// MonoBehaviour with nothing of its own) and SimpleJSON, which hands the parsing on to
 // System.Text.Json.
 using System.Text.Json;
 
 namespace UnityStandardAssets.ImageEffects
 {
 	public class BlurOptimized : UnityEngine.MonoBehaviour { }
-}
-
-namespace Boo.Lang.Runtime
-{
-	public static class RuntimeServices
-	{
-		public static bool EqualityOperator(object lhs, object rhs) => Equals(lhs, rhs);
-	}
-}
-
-namespace UnityScript
-{
-	// The namespace is imported by the scripts; nothing in it is used.
-	static class Namespace { }
-}
-
-namespace UnityScript.Lang
-{
-	// The namespace is imported by the scripts; nothing in it is used.
-	static class Namespace { }
 }
 
 namespace SimpleJSON
