@@ -11,6 +11,4 @@ public class HelpMenu: MonoBehaviour
         // Name must match a scene in the build settings, or loading fails.
         SceneManager.LoadScene(name);
     }
-
-    public virtual void Main() {}
 }

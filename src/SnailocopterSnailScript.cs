@@ -73,8 +73,4 @@ public class SnailocopterSnailScript : MonoBehaviour
 		snail.UpdateHealthBarPosition();
 		is_slowed_down = false;
 	}
-
-	public virtual void Main()
-	{
-	}
 }

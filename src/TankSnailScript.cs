@@ -68,8 +68,4 @@ public class TankSnailScript : MonoBehaviour
 		snail.UpdateHealthBarPosition();
 		is_slowed_down = false;
 	}
-
-	public virtual void Main()
-	{
-	}
 }

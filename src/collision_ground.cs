@@ -26,8 +26,4 @@ public class collision_ground : MonoBehaviour
 	public virtual void Update()
 	{
 	}
-
-	public virtual void Main()
-	{
-	}
 }

@@ -16,8 +16,4 @@ public class get_snail_object : MonoBehaviour
 	public virtual void Update()
 	{
 	}
-
-	public virtual void Main()
-	{
-	}
 }

@@ -23,11 +23,6 @@ public class global_gameobject : MonoBehaviour
 		mapDistance = 200f;
 	}
 
-	static global_gameobject()
-	{
-		Instance = null;
-	}
-
 	public virtual void Start()
 	{
 		// Only the first instance loads levels and persists; later copies from reloaded scenes
@@ -83,10 +78,6 @@ public class global_gameobject : MonoBehaviour
 			this.mapList.Add(map);
 			index++;
 		}
-	}
-
-	public virtual void Main()
-	{
 	}
 
 	public virtual void OnLevelWasLoaded(int level)

@@ -24,8 +24,4 @@ public class key_button_trigger : MonoBehaviour
 			((Button)this.gameObject.GetComponent(typeof(Button))).onClick.Invoke();
 		}
 	}
-
-	public virtual void Main()
-	{
-	}
 }

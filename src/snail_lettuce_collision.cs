@@ -19,8 +19,4 @@ public class snail_lettuce_collision : MonoBehaviour
 	public virtual void Update()
 	{
 	}
-
-	public virtual void Main()
-	{
-	}
 }
