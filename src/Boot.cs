@@ -24,7 +24,7 @@ public class Boot : MonoBehaviour
 
 	public virtual void  delay()
 	{
-		((Collider) ((BoxCollider) GetComponent(typeof(BoxCollider)))).enabled = false;
+		((BoxCollider) GetComponent(typeof(BoxCollider))).enabled = false;
 	}
     
 	// Update is called once per frame

@@ -53,7 +53,7 @@ public class ChewinggumSkill : MonoBehaviour
 
 		// Child 0 must be the gum body with a Rigidbody; Update turns off its isKinematic to let
 		// it fall.
-		chewinggum = transform.GetChild(0).transform.gameObject; // getting chewinggum
+		chewinggum = transform.GetChild(0).gameObject; // getting chewinggum
 	}
 
 	public virtual bool is_activated()

@@ -5,7 +5,7 @@ using UnityEngine;
 using SimpleJSON;
 
 [Serializable]
-public partial class Map
+public class Map
 {
 	// Name of level
 	public string m_level_name;
@@ -164,10 +164,10 @@ public partial class Map
 		JSONNode info_file = JSON.Parse(info_level);
 		// Numbers are read as strings and converted, so non-integer values make int.Parse throw.
 		m_lettuce_health = int.Parse((string) info_file["lettuce_health"]);
-		JSONNode temp_arr = (JSONNode) info_file["spawnpoints"];
+		JSONNode temp_arr = info_file["spawnpoints"];
 		for (int i = 0; i < temp_arr.Count; i++)
 		{
-			JSONNode temp = (JSONNode) temp_arr[i];
+			JSONNode temp = temp_arr[i];
 			Dictionary<string, int> temp_dict = new Dictionary<string, int>();
 			temp_dict["x"] = int.Parse((string) temp["x"]);
 			temp_dict["y"] = int.Parse((string) temp["y"]);
@@ -191,7 +191,7 @@ public partial class Map
 			{
 				// Reads m_tiles, not m_tiles_from_file, so create_full_tiles must have filled it
 				// with every type found in tile_types.txt, or the dictionary lookup throws.
-				Tile temp_tile = (Tile) m_tiles[j][i];
+				Tile temp_tile = m_tiles[j][i];
 				Vector3 temp_pos = new Vector3((j - (mitad_map)), 0, (i - (mitad_map))) * tile_size;
 				Dictionary<string, string> dict_tile = dict_tiles[temp_tile.type_tile];
                 

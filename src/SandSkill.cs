@@ -47,8 +47,8 @@ public class SandSkill : MonoBehaviour
 		particle_system = (ParticleSystem) transform.GetChild(0).GetComponent(typeof(ParticleSystem));
 		ParticleSystem.EmissionModule emission = particle_system.emission;
 		emission.enabled = false;
-		spade = transform.GetChild(1).transform.gameObject as GameObject;
-		sand = transform.GetChild(2).transform.gameObject as GameObject;
+		spade = transform.GetChild(1).gameObject;
+		sand = transform.GetChild(2).gameObject;
 		sand.SetActive(false);
 		((BoxCollider) GetComponent(typeof(BoxCollider))).enabled = false;
 		anim = (Animator) spade.GetComponentsInChildren(typeof (Animator))[0];

@@ -9,7 +9,7 @@ using UnityEngine;
 public class SnailocopterSnail : Snail
 {
 	[Serializable]
-	public enum enum_state : int
+	public enum enum_state
 	{
 		is_flying,
 		is_landing,
@@ -19,13 +19,13 @@ public class SnailocopterSnail : Snail
 	/// <summary>
 	/// Only moves forward: is_flying, then is_landing, then is_on_ground, never back.
 	/// </summary>
-	public SnailocopterSnail.enum_state state;
+	public enum_state state;
 	private float time_spawn;
 	private int time_flying;
 	
 	public SnailocopterSnail(GameObject gameobject, Quaternion rotation)
 	{
-		state = SnailocopterSnail.enum_state.is_flying;
+		state = enum_state.is_flying;
 		time_spawn = Time.time;
 		// Seconds of flight after spawn before descent starts.
 		time_flying = 5;
@@ -39,21 +39,19 @@ public class SnailocopterSnail : Snail
 	{
 		// Runs every physics step but does nothing until time_flying seconds have passed and while
 		// already grounded.
-		if (!(Time.time - time_spawn <= time_flying) && state != SnailocopterSnail.enum_state.is_on_ground)
+		if (Time.time - time_spawn > time_flying && state != enum_state.is_on_ground)
 		{
-			if (!(this.m_gameobject.transform.position.y <= 0.5f))
+			if (this.m_gameobject.transform.position.y > 0.5f)
 			{
-				if (state == SnailocopterSnail.enum_state.is_flying)
+				if (state == enum_state.is_flying)
 				{
 					// The nav agent is switched off during descent so only the manual height
 					// change below moves the snail.
 					this.agent.enabled = false;
-					state = SnailocopterSnail.enum_state.is_landing;
+					state = enum_state.is_landing;
 				}
 				// Sinks 1 unit per second; at a 0.02 s step that is 0.02 units per call.
-				float num = this.m_gameobject.transform.position.y - 1 * Time.deltaTime;
-				Vector3 position;
-				this.m_gameobject.transform.position = position = new Vector3(this.m_gameobject.transform.position.x, (float)num, this.m_gameobject.transform.position.z);
+				this.m_gameobject.transform.position = new Vector3(this.m_gameobject.transform.position.x, this.m_gameobject.transform.position.y - 1 * Time.deltaTime, this.m_gameobject.transform.position.z);
 			}
 			else
 			{
@@ -63,10 +61,8 @@ public class SnailocopterSnail : Snail
 				this.agent.enabled = true;
 				this.agent.speed = 1;
 				this.agent.SetDestination(new Vector3(0, 0.2f, 0));
-				state = SnailocopterSnail.enum_state.is_on_ground;
-				float num2 = 0.5f;
-				Vector3 position2;
-				this.m_gameobject.transform.position = position2 = new Vector3(this.m_gameobject.transform.position.x, (float)num2, this.m_gameobject.transform.position.z);
+				state = enum_state.is_on_ground;
+				this.m_gameobject.transform.position = new Vector3(this.m_gameobject.transform.position.x, 0.5f, this.m_gameobject.transform.position.z);
 			}
 		}
 	}
@@ -76,7 +72,7 @@ public class SnailocopterSnail : Snail
 	/// </summary>
 	public override void handle_collision_salt(float damage_duration, float damage_per_second)
 	{
-		if (state == SnailocopterSnail.enum_state.is_on_ground)
+		if (state == enum_state.is_on_ground)
 		{
 			posion_damage_duration = damage_duration;
 			posion_damage_per_second = damage_per_second;
@@ -85,7 +81,7 @@ public class SnailocopterSnail : Snail
 	
 	public override void handle_collision_magnifier(float damage)
 	{
-		if (state == SnailocopterSnail.enum_state.is_on_ground)
+		if (state == enum_state.is_on_ground)
 		{
 			set_health(health - damage);
 		}

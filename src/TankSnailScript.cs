@@ -15,15 +15,15 @@ public class TankSnailScript : MonoBehaviour
 	
 	public virtual void OnTriggerEnter(Collider other)
 	{
-		if ((other.tag == "lettuce"))
+		if (other.tag == "lettuce")
 		{
 			snail.handle_collision_lettuce();
 		}
-		else if ((other.tag == "boot"))
+		else if (other.tag == "boot")
 		{
 			snail.handle_collision_boot(other);
 		}
-		else if ((other.tag == "gardenhose"))
+		else if (other.tag == "gardenhose")
 		{
 			snail.handle_collision_gardenhose(other);
 		}
@@ -35,18 +35,17 @@ public class TankSnailScript : MonoBehaviour
 	/// </summary>
 	public virtual void OnTriggerStay(Collider other)
 	{
-		if ((other.tag == "sand"))
+		if (other.tag == "sand")
 		{
 			is_slowed_down = true;
 			snail.handle_collision_sand(other);
 		}
-		else if ((other.tag == "chewinggum"))
+		else if (other.tag == "chewinggum")
 		{
 			// Gum slows only the first snail to claim it, identified by instance id; 0 means
 			// unclaimed.
 			int id_used_by = ((ChewinggumSkill)other.gameObject.transform.parent.GetComponent(typeof(ChewinggumSkill))).id_used_by;
-			if (((id_used_by == 0) 
-						|| (id_used_by == this.GetInstanceID())))
+			if (id_used_by == 0 || id_used_by == this.GetInstanceID())
 			{
 				((ChewinggumSkill)other.gameObject.transform.parent.GetComponent(typeof(ChewinggumSkill))).id_used_by = this.GetInstanceID();
 				is_slowed_down = true;

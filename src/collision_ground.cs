@@ -14,11 +14,9 @@ public class collision_ground : MonoBehaviour
 	public virtual void OnTriggerEnter(Collider other)
 	{
 		if (other.tag.Equals("environment")) {
-			float num = 0.6f;
-			Vector3 position;
 			// Height is fixed at 0.6 and the body made kinematic so it stops falling and stays in
 			// place.
-			this.transform.position = position = new Vector3(this.transform.position.x, (float)num, this.transform.position.z);
+			this.transform.position = new Vector3(this.transform.position.x, 0.6f, this.transform.position.z);
 			((Rigidbody)this.GetComponent(typeof(Rigidbody))).isKinematic = true;
 		}
 	}
