@@ -37,10 +37,10 @@ public class BootSkill : MonoBehaviour
 	public virtual void  Update()
 	{
 		RaycastHit hit = new RaycastHit();
-		Ray distance = Camera.main.ScreenPointToRay(Input.mousePosition);
+		Ray ray = Camera.main.ScreenPointToRay(Input.mousePosition);
 		int layerMask = (1 << 8);
 		// The preview freezes while stamping or paused.
-		if (Physics.Raycast(distance, out hit, Mathf.Infinity, layerMask) && !is_stamping && Time.timeScale != 0)
+		if (Physics.Raycast(ray, out hit, Mathf.Infinity, layerMask) && !is_stamping && Time.timeScale != 0)
 		{
             // when it is called by the pre-place part
 			Vector3 point = hit.point;
@@ -52,7 +52,7 @@ public class BootSkill : MonoBehaviour
 			layerMask = ~layerMask;
             
 
-			if (Physics.Raycast(distance, out hit, Mathf.Infinity, layerMask) && Input.GetMouseButtonDown(0) && !EventSystem.current.IsPointerOverGameObject() && hit.collider.tag != "lettuce")
+			if (Physics.Raycast(ray, out hit, Mathf.Infinity, layerMask) && Input.GetMouseButtonDown(0) && !EventSystem.current.IsPointerOverGameObject() && hit.collider.tag != "lettuce")
 			{
 				((SkillButton) GameObject.Find("BootButton").GetComponent(typeof(SkillButton))).is_selected = false;
 				((SkillButton) GameObject.FindWithTag("button_boot").GetComponent(typeof(SkillButton))).StartCooldown();

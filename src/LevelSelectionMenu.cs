@@ -16,7 +16,7 @@ public class LevelSelectionMenu : MonoBehaviour
 	/// <summary>
 	/// Index of the map being previewed; it stays within 0 and mapList.Count - 1.
 	/// </summary>
-	private int crrntMap;
+	private int currentMap;
     
 	private int lastMap;
     
@@ -45,7 +45,7 @@ public class LevelSelectionMenu : MonoBehaviour
 			transitionStatus += transitionSpeed * Time.deltaTime;
 			// Slides the whole map row from the old map to the new one; the slide ends once the
 			// status reaches 1, which takes 1 / transitionSpeed seconds.
-			GameObject.FindWithTag("globalgameobject").transform.position = Vector3.Lerp(GetMapPosition(lastMap), GetMapPosition(crrntMap), transitionStatus);
+			GameObject.FindWithTag("globalgameobject").transform.position = Vector3.Lerp(GetMapPosition(lastMap), GetMapPosition(currentMap), transitionStatus);
 			if (transitionStatus >= 1.0f)
 				transition = false;
 		}
@@ -56,12 +56,12 @@ public class LevelSelectionMenu : MonoBehaviour
     
 	public virtual void  NextMap()
 	{
-		// At the last map crrntMap is left unchanged, so the slide runs from a position to the
+		// At the last map currentMap is left unchanged, so the slide runs from a position to the
 		// same position and nothing visibly moves.
-		lastMap = crrntMap;
-		if (crrntMap < ((global_gameobject)GameObject.FindWithTag("globalgameobject").GetComponent(typeof(global_gameobject))).mapList.Count - 1)
+		lastMap = currentMap;
+		if (currentMap < ((global_gameobject)GameObject.FindWithTag("globalgameobject").GetComponent(typeof(global_gameobject))).mapList.Count - 1)
 		{
-			crrntMap++;
+			currentMap++;
 			UpdateLevelInfo();
 		}
 		UpdateButtonStates();
@@ -72,10 +72,10 @@ public class LevelSelectionMenu : MonoBehaviour
     
 	public virtual void  PrevMap()
 	{
-		lastMap = crrntMap;
-		if (crrntMap > 0)
+		lastMap = currentMap;
+		if (currentMap > 0)
 		{
-			crrntMap--;
+			currentMap--;
 			UpdateLevelInfo();
 		}
 		UpdateButtonStates();
@@ -95,13 +95,13 @@ public class LevelSelectionMenu : MonoBehaviour
     
 	public virtual void  UpdateButtonStates()
 	{
-		prevMapButton.GetComponent<Button>().interactable = !(crrntMap == 0);
-		nextMapButton.GetComponent<Button>().interactable = crrntMap < ((global_gameobject)GameObject.FindWithTag("globalgameobject").GetComponent(typeof(global_gameobject))).mapList.Count - 1;
+		prevMapButton.GetComponent<Button>().interactable = !(currentMap == 0);
+		nextMapButton.GetComponent<Button>().interactable = currentMap < ((global_gameobject)GameObject.FindWithTag("globalgameobject").GetComponent(typeof(global_gameobject))).mapList.Count - 1;
 	}
     
 	public virtual void  LoadScene( string name )
 	{
-		((global_gameobject)GameObject.FindWithTag("globalgameobject").GetComponent(typeof(global_gameobject))).active_map_index = crrntMap;
+		((global_gameobject)GameObject.FindWithTag("globalgameobject").GetComponent(typeof(global_gameobject))).active_map_index = currentMap;
 		((global_gameobject)GameObject.FindWithTag("globalgameobject").GetComponent(typeof(global_gameobject))).changeScene();
 		SceneManager.LoadScene(name);
 	}
@@ -110,6 +110,6 @@ public class LevelSelectionMenu : MonoBehaviour
 	{
 		// An empty map list leaves nothing to activate, which avoids an index error.
 		if (((global_gameobject)GameObject.FindWithTag("globalgameobject").GetComponent(typeof(global_gameobject))).mapList.Count > 0)
-			((global_gameobject)GameObject.FindWithTag("globalgameobject").GetComponent(typeof(global_gameobject))).mapList[crrntMap].m_parent_gameobject.SetActive(true);
+			((global_gameobject)GameObject.FindWithTag("globalgameobject").GetComponent(typeof(global_gameobject))).mapList[currentMap].m_parent_gameobject.SetActive(true);
 	}
 }

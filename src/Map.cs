@@ -107,7 +107,7 @@ public class Map
 			for (int j = 0; j < m_map_size; j++)
 			{
                 //  La Fila guardamos
-                string tile_tile = x_axis_tiles[j].ToString();
+                string type_tile = x_axis_tiles[j].ToString();
                 // Each tile is linked only to its up and left neighbours; the Tile constructor
                 // fills in their down and right links back to it.
                 Tile up = null;
@@ -117,7 +117,7 @@ public class Map
                 if (j > 0)
                     left = y_axis[j - 1];
 				Tile tile = new Tile(
-					tile_tile,
+					type_tile,
 					up,
 					null,
 					null,
@@ -262,12 +262,12 @@ public class Map
 			{
 				// Lines are tab-separated as type, model name and rotation in degrees; shorter
 				// lines throw.
-				string[] arr_g = line.Split(new char[] {'\t'});
+				string[] columns = line.Split(new char[] {'\t'});
                 
 				Dictionary<string, string> temp_dict = new Dictionary<string, string>();
-				temp_dict["tile"] = path_tiles + arr_g[1];
-				temp_dict["rot"] = arr_g[2];
-				dict_tiles[arr_g[0]] = temp_dict;
+				temp_dict["tile"] = path_tiles + columns[1];
+				temp_dict["rot"] = columns[2];
+				dict_tiles[columns[0]] = temp_dict;
 			}
 		}
 	}

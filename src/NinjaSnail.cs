@@ -30,11 +30,11 @@ public class NinjaSnail : Snail
 		health = 20;
 		after_instantiation();
 
-		Component[] materials; // setting transparency shader
-		materials = m_gameobject.GetComponentsInChildren(typeof(SkinnedMeshRenderer));
-		for (var i = 0; i < materials.Length; i++)
+		Component[] renderers; // setting transparency shader
+		renderers = m_gameobject.GetComponentsInChildren(typeof(SkinnedMeshRenderer));
+		for (var i = 0; i < renderers.Length; i++)
 		{
-			SkinnedMeshRenderer renderer = materials[i] as SkinnedMeshRenderer;
+			SkinnedMeshRenderer renderer = renderers[i] as SkinnedMeshRenderer;
 			// renderer.materials hands back instanced copies, so only this snail's look changes.
 			for (var j = 0; j < renderer.materials.Length; j++)
 			{
@@ -63,11 +63,11 @@ public class NinjaSnail : Snail
 	{
 		if ((Time.time - time_spawn > time_invisible) && !is_visible)
 		{
-			Component[] materials;
-			materials = m_gameobject.GetComponentsInChildren(typeof(SkinnedMeshRenderer));
-			for (var i = 0; i < materials.Length; i++)
+			Component[] renderers;
+			renderers = m_gameobject.GetComponentsInChildren(typeof(SkinnedMeshRenderer));
+			for (var i = 0; i < renderers.Length; i++)
 			{
-				SkinnedMeshRenderer renderer = materials[i] as SkinnedMeshRenderer;
+				SkinnedMeshRenderer renderer = renderers[i] as SkinnedMeshRenderer;
 				for (var j = 0; j < renderer.materials.Length; j++)
 				{
 					Material mat = renderer.materials[j];

@@ -43,25 +43,25 @@ public class SkillButton : MonoBehaviour, IPointerEnterHandler, IPointerExitHand
 	public virtual void  create()
 	{
 		// One of the first updates of the game, when in body of updates no type of skill activated then nothing happens, but when one skill is activated the others not be able to be chosen.
-		string activate_skill = ((global_gameobject)GameObject.FindWithTag("globalgameobject").GetComponent(typeof(global_gameobject))).active_skill;
+		string active_skill = ((global_gameobject)GameObject.FindWithTag("globalgameobject").GetComponent(typeof(global_gameobject))).active_skill;
         
 		// Switching to another skill removes the current skill's preview, unless that skill is
 		// already in action.
-		if (activate_skill != type_name)
+		if (active_skill != type_name)
 		{
-			if (activate_skill != string.Empty)
+			if (active_skill != string.Empty)
 			{
-				GameObject instance_gameobject = GameObject.Find("prefab_" + activate_skill + "(Clone)");
+				GameObject instance_gameobject = GameObject.Find("prefab_" + active_skill + "(Clone)");
 				if (instance_gameobject != null)
 				{
-					switch (activate_skill)
+					switch (active_skill)
 					{
                         
 						case "saltshaker" : 
 							if (!((SaltshakerSkill) instance_gameobject.GetComponent(typeof(SaltshakerSkill))).is_activated())
 							{
-								UnityEngine.Object.Destroy(GameObject.Find("prefab_" + activate_skill + "(Clone)"));
-								((SkillButton) GameObject.FindWithTag("button_" + activate_skill).GetComponent(typeof(SkillButton))).is_selected = false;
+								UnityEngine.Object.Destroy(GameObject.Find("prefab_" + active_skill + "(Clone)"));
+								((SkillButton) GameObject.FindWithTag("button_" + active_skill).GetComponent(typeof(SkillButton))).is_selected = false;
 							}
 							
 							break;
@@ -69,8 +69,8 @@ public class SkillButton : MonoBehaviour, IPointerEnterHandler, IPointerExitHand
 						case "boot" : 
 							if (!((BootSkill) instance_gameobject.GetComponent(typeof(BootSkill))).is_activated())
 							{
-								UnityEngine.Object.Destroy(GameObject.Find("prefab_" + activate_skill + "(Clone)"));
-								((SkillButton) GameObject.FindWithTag("button_" + activate_skill).GetComponent(typeof(SkillButton))).is_selected = false;
+								UnityEngine.Object.Destroy(GameObject.Find("prefab_" + active_skill + "(Clone)"));
+								((SkillButton) GameObject.FindWithTag("button_" + active_skill).GetComponent(typeof(SkillButton))).is_selected = false;
 							}
                             
 							break;
@@ -82,16 +82,16 @@ public class SkillButton : MonoBehaviour, IPointerEnterHandler, IPointerExitHand
 						case "sand" : 
 							if (!((SandSkill) instance_gameobject.GetComponent(typeof(SandSkill))).is_activated())
 							{
-								UnityEngine.Object.Destroy(GameObject.Find("prefab_" + activate_skill + "(Clone)"));
-								((SkillButton) GameObject.FindWithTag("button_" + activate_skill).GetComponent(typeof(SkillButton))).is_selected = false;
+								UnityEngine.Object.Destroy(GameObject.Find("prefab_" + active_skill + "(Clone)"));
+								((SkillButton) GameObject.FindWithTag("button_" + active_skill).GetComponent(typeof(SkillButton))).is_selected = false;
 							}
 							break;
                         
 						case "chewinggum" : 
 							if (!((ChewinggumSkill) instance_gameobject.GetComponent(typeof(ChewinggumSkill))).is_activated())
 							{
-								UnityEngine.Object.Destroy(GameObject.Find("prefab_" + activate_skill + "(Clone)"));
-								((SkillButton) GameObject.FindWithTag("button_" + activate_skill).GetComponent(typeof(SkillButton))).is_selected = false;
+								UnityEngine.Object.Destroy(GameObject.Find("prefab_" + active_skill + "(Clone)"));
+								((SkillButton) GameObject.FindWithTag("button_" + active_skill).GetComponent(typeof(SkillButton))).is_selected = false;
 							}
 							break;
                         

@@ -109,7 +109,7 @@ public class Snail
 		change_speed(speed * (sand.gameObject.GetComponent(typeof(SandSkill)) as SandSkill).speed_penalty);
 	}
 
-	public virtual void handle_collision_gardenhose(Collider sand)
+	public virtual void handle_collision_gardenhose(Collider gardenhose)
 	{
 		// The hose kills on touch whatever the health is.
 		set_health(0f);
